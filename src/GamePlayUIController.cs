@@ -65,8 +65,7 @@ public void Starter(){
 		unLockedLvl = PlayerPrefs.GetInt ("unLockedLevel");
 
 		// Time.timeScale 0 freezes physics and scaled timers until Play sets it back to 1; the
-		// typing coroutine still advances because WaitForSeconds waits on scaled time only after
-		// Play, so typing relies on this running before scale changes.
+		// typing coroutine still advances because it waits in real seconds.
 		Time.timeScale = 0;
 
 		HideControls ();
@@ -144,7 +143,7 @@ public void Starter(){
 	{
 		if (!isMissionTyping) {
 						Debug.Log("Point4");
-						yield return new WaitForSeconds (t);
+						yield return new WaitForSecondsRealtime (t);
 						audioSource.audio.PlayOneShot (clip);
 						missionOne (str);
 						StartCoroutine (MissionCorutine (t, str));

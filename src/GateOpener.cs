@@ -26,8 +26,7 @@ public class GateOpener : MonoBehaviour
     void Update()
     {
         
-        // Slerp runs every frame while the flag stays set, easing toward the target; a new
-        // coroutine also starts each frame.
+        // Slerp runs every frame while the flag stays set, easing toward the target.
         if (open )
         {
             Debug.Log("in rot");
@@ -35,7 +34,6 @@ public class GateOpener : MonoBehaviour
 
             // Dampen towards the target rotation
             transform.localRotation = Quaternion.Slerp(transform.localRotation, target, Time.deltaTime * smooth);
-            StartCoroutine(WWait());
 
             one = false;
         }
@@ -45,7 +43,6 @@ public class GateOpener : MonoBehaviour
 
             // Dampen towards the target rotation
             transform.localRotation = Quaternion.Slerp(transform.localRotation, target, Time.deltaTime * smooth);
-            StartCoroutine(WWait());
             one = true;
         }
 
@@ -60,6 +57,7 @@ public class GateOpener : MonoBehaviour
     public void OnBtnGate()
     {
         btnGate.gameObject.SetActive(false);
+        StartCoroutine(WWait());
         if (one)
         {
             close = false;

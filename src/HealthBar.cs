@@ -55,6 +55,8 @@ public void OnTriggerExit(Collider col)
 
     public void Hit(int damage)
     {
+        health -= damage;
+        healthBar.fillAmount = (float)health / maxHealth;
         if (health == 0)
         {
         }
