@@ -51,6 +51,14 @@ public class SceneObjectTests : Game
 		Assert.True (Active ("allPanels2"));
 	}
 
+	// Two laps of the waypoint loop, a frame at each waypoint.
+	static void DriveTwoLaps (string racer)
+	{
+		for (int lap = 0; lap < 2; lap++)
+			foreach (var waypoint in new[] { "0 0 20", "20 0 20", "20 0 0", "0 0 0" })
+				Run ("move " + racer + " " + waypoint, "wait 0.02");
+	}
+
 	[Fact]
 	public void ThePlayerFinishingTheLastLapFirstWinsAndTheWrongWaySignShowsWhenTurnedAround ()
 	{
@@ -59,9 +67,7 @@ public class SceneObjectTests : Game
 		Assert.True (Active ("WrongWay"));
 		Run ("move Bus0 0 0 0 0", "wait 0.02");
 		Assert.False (Active ("WrongWay"));
-		for (int lap = 0; lap < 2; lap++)
-			foreach (var waypoint in new[] { "0 0 20", "20 0 20", "20 0 0", "0 0 0" })
-				Run ("move Bus0 " + waypoint, "wait 0.02");
+		DriveTwoLaps ("Bus0");
 		Assert.Equal (2, Get<LapManager> ("Bus0").CurrentLap);
 		Assert.True (GameFlagsManager.IsGameSucceed);
 		Assert.True (Active ("allPanels1"));
@@ -71,9 +77,7 @@ public class SceneObjectTests : Game
 	public void AnOpponentFinishingTheRaceFailsTheLevel ()
 	{
 		StartLevel (1);
-		for (int lap = 0; lap < 2; lap++)
-			foreach (var waypoint in new[] { "0 0 20", "20 0 20", "20 0 0", "0 0 0" })
-				Run ("move Opponent0 " + waypoint, "wait 0.02");
+		DriveTwoLaps ("Opponent0");
 		Assert.True (GameFlagsManager.IsGameFailed);
 	}
 
