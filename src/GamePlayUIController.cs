@@ -205,9 +205,9 @@ public void Starter(){
 		unLockedLvl = PlayerPrefs.GetInt ("unLockedLevel");
 
 		
-		// Picks the image child at lvlNo - 1, so LevelNo must be at least 1 here or GetChild gets
-		// -1.
-		lvlsImages.transform.GetChild (lvlNo - 1).gameObject.SetActive (true);
+		// Picks the image child at lvlNo - 1; level 0, which Starter takes as a first level, shows
+		// the first image.
+		lvlsImages.transform.GetChild (Mathf.Max (lvlNo, 1) - 1).gameObject.SetActive (true);
 		
 
         star = PlayerPrefs.GetInt("Stars");

@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Activates the chosen player bus (BusNo) and the objects of level LevelNo, and deactivates the others.
+/// Activates the chosen player bus (BusNo) and the objects of level LevelNo (level 0 is taken as level 1),
+/// and deactivates the others.
 /// </summary>
 public class SetAllForLevels : MonoBehaviour
 {
@@ -20,7 +21,7 @@ public class SetAllForLevels : MonoBehaviour
 			buses [i].SetActive (i == PlayerPrefs.GetInt ("BusNo"));
 		}
 		for (int i = 0; i < levels.Length; i++) {
-			levels [i].SetActive (i == PlayerPrefs.GetInt ("LevelNo") - 1);
+			levels [i].SetActive (i == Mathf.Max (PlayerPrefs.GetInt ("LevelNo"), 1) - 1);
 		}
 	}
 }

@@ -6,7 +6,7 @@ using UnityEngine.UI;
 /// </summary>
 public class TimeController : MonoBehaviour
 {
-	// Given time in seconds of levels 1 to 5, chosen by LevelNo.
+	// Given time in seconds of levels 1 to 5, chosen by LevelNo (level 0 is taken as level 1).
 	public float[] givenTime;
 	public Text timeText;
 	float timeLeft;
@@ -19,7 +19,7 @@ public class TimeController : MonoBehaviour
 
 	public void Starter ()
 	{
-		timeLeft = givenTime [PlayerPrefs.GetInt ("LevelNo") - 1];
+		timeLeft = givenTime [Mathf.Max (PlayerPrefs.GetInt ("LevelNo"), 1) - 1];
 		timeText.text = ((int)timeLeft).ToString ();
 	}
 

@@ -304,6 +304,11 @@ namespace UnityEngine
 		}
 	}
 
+	public static class Mathf
+	{
+		public static int Max (int a, int b) => Math.Max (a, b);
+	}
+
 	public static class Time
 	{
 		public static float timeScale = 1, deltaTime, time, realtimeSinceStartup;

@@ -107,6 +107,10 @@ public class GamePlayUITests : Game
 		StartLevel (3);
 		Assert.True (Active ("lvlsImages2") && !Active ("lvlsImages0"));
 		Assert.Equal ("7", Get<UnityEngine.UI.Text> ("starText").text);
+		// Level 0, which the mission briefing takes as a first level, plays as level 1.
+		Run ("pref LevelNo 0", "press GameUI OnButtonRestartLevel", "wait 0.02");
+		Assert.True (Active ("lvlsImages0") && Active ("Level1Objects"));
+		Assert.Equal ("90", Get<UnityEngine.UI.Text> ("timeText").text);
 	}
 
 	[Fact]
