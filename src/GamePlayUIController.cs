@@ -56,6 +56,8 @@ public class GamePlayUIController : GSSNetworkHandlerDelegate
 		MoPubAds.hideBanner ();
 
 		l = 0;
+		// A new scene starts unpaused, however the last one was left.
+		isPaused = false;
 		Starter ();
     }
 
@@ -364,6 +366,7 @@ public void Starter(){
 			playerBuses[PlayerPrefs.GetInt("BusNo")].transform.GetComponent<Rotation>().enabled = true;
 			playerBuses[PlayerPrefs.GetInt("BusNo")].transform.GetComponent<RotationInnerCam>().enabled = false;
             cOff = false;
+            innerCamOn = false;
         }
     }
 
@@ -374,7 +377,9 @@ public void Starter(){
         controls2.gameObject.SetActive(true);
         canvasIcons.gameObject.SetActive(true);
 
-		playerBuses[PlayerPrefs.GetInt("BusNo")].gameObject.GetComponent<Rotation>().enabled = true;
+		// The rotation script of the current view steers again.
+		playerBuses[PlayerPrefs.GetInt("BusNo")].gameObject.GetComponent<Rotation>().enabled = !cOff;
+		playerBuses[PlayerPrefs.GetInt("BusNo")].transform.GetComponent<RotationInnerCam>().enabled = cOff;
 
 
     }
