@@ -15,7 +15,6 @@ public abstract class Game
 		Time.timeScale = 1;
 		Application.platform = RuntimePlatform.LinuxPlayer;
 		Application.levelToLoad = null;
-		GamePlayUIController.isPaused = false;
 		GamePlayUIController.isTime = false;
 	}
 
