@@ -37,8 +37,8 @@ public class GamePlayUIController : GSSNetworkHandlerDelegate
 	public UnityEngine.UI.Text missionText;
 	
 	public bool isMissionTyping = false;
-    private bool off;
-    private bool cOff;
+    private bool lightsOn;
+    private bool insideView;
     public static bool isTime = false;
     public static bool isStart;
 
@@ -46,7 +46,7 @@ public class GamePlayUIController : GSSNetworkHandlerDelegate
     public static bool isPaused;
 
     public AudioClip btnPress;
-	int l;
+	int letterIndex;
 	public string mission1;
 	public static int star;
 	public UnityEngine.UI.Text starText;
@@ -55,7 +55,7 @@ public class GamePlayUIController : GSSNetworkHandlerDelegate
 	{
 		MoPubAds.hideBanner ();
 
-		l = 0;
+		letterIndex = 0;
 		// A new scene starts unpaused, however the last one was left.
 		isPaused = false;
 		Starter ();
@@ -134,35 +134,35 @@ public void Starter(){
 		isMissionTyping = false;
 		Debug.Log("Point3");
 		
-		StartCoroutine(MissionCorutine(showtime,str));
+		StartCoroutine(MissionCoroutine(showtime,str));
 	}
 
 	/// <summary>
 	/// Each pass waits t seconds, types one character and restarts itself, ending once missionOne
 	/// flags the whole string as typed.
 	/// </summary>
-	private IEnumerator MissionCorutine(float t,string str)
+	private IEnumerator MissionCoroutine(float t,string str)
 	{
 		if (!isMissionTyping) {
 						Debug.Log("Point4");
 						yield return new WaitForSecondsRealtime (t);
 						audioSource.audio.PlayOneShot (clip);
 						missionOne (str);
-						StartCoroutine (MissionCorutine (t, str));
+						StartCoroutine (MissionCoroutine (t, str));
 				}
 	}
 
 	public void missionOne(string st)
 	{
 		Debug.Log("Point5");
-		// l indexes mission1, not st, so the two must be the same string; l is reset to 0 only in
-		// Start and after a next-level load.
-		if(l < st.Length)
+		// letterIndex indexes mission1, not st, so the two must be the same string; it is
+		// reset to 0 only in Start and after a next-level load.
+		if(letterIndex < st.Length)
 		{
 			
-			missionText.text += mission1[l];
+			missionText.text += mission1[letterIndex];
 		
-				l++;
+				letterIndex++;
 		}
 		else
 		{
@@ -255,7 +255,7 @@ public void Starter(){
 						gpc.Starter ();
 						tc.Starter ();
 			
-						l = 0;
+						letterIndex = 0;
 				} else {
 						
 						
@@ -275,7 +275,7 @@ public void Starter(){
 						gpc.Starter ();
 						tc.Starter ();
 			
-						l = 0;
+						letterIndex = 0;
 			
 						
 			
@@ -330,24 +330,24 @@ public void Starter(){
     public void OnBtnLights()
     {
 
-		if (!off)
+		if (!lightsOn)
         {
 			playerBuses[PlayerPrefs.GetInt("BusNo")].transform.GetChild(6).gameObject.SetActive(true);
 			playerBuses[PlayerPrefs.GetInt("BusNo")].transform.GetChild(7).gameObject.SetActive(true);
-            off = true;
+            lightsOn = true;
         }
-        else if (off)
+        else if (lightsOn)
         {
 			playerBuses[PlayerPrefs.GetInt("BusNo")].transform.GetChild(6).gameObject.SetActive(false);
 			playerBuses[PlayerPrefs.GetInt("BusNo")].transform.GetChild(7).gameObject.SetActive(false);
-            off = false;
+            lightsOn = false;
         }
 
     }
 
     public void OnBtnCam()
     {
-        if (!cOff)
+        if (!insideView)
         {
             
             innerDash.gameObject.SetActive(true);
@@ -356,16 +356,16 @@ public void Starter(){
 			playerBuses[PlayerPrefs.GetInt("BusNo")].transform.FindChild("Camera").gameObject.SetActive(true);
 			playerBuses[PlayerPrefs.GetInt("BusNo")].transform.GetComponent<Rotation>().enabled = false;
 			playerBuses[PlayerPrefs.GetInt("BusNo")].transform.GetComponent<RotationInnerCam>().enabled = true;
-            cOff = true;
+            insideView = true;
             innerCamOn = true;
         }
-        else if (cOff)
+        else if (insideView)
         {
             innerDash.gameObject.SetActive(false);
 			playerBuses[PlayerPrefs.GetInt("BusNo")].transform.FindChild("Camera").gameObject.SetActive(false);
 			playerBuses[PlayerPrefs.GetInt("BusNo")].transform.GetComponent<Rotation>().enabled = true;
 			playerBuses[PlayerPrefs.GetInt("BusNo")].transform.GetComponent<RotationInnerCam>().enabled = false;
-            cOff = false;
+            insideView = false;
             innerCamOn = false;
         }
     }
@@ -378,8 +378,8 @@ public void Starter(){
         canvasIcons.gameObject.SetActive(true);
 
 		// The rotation script of the current view steers again.
-		playerBuses[PlayerPrefs.GetInt("BusNo")].gameObject.GetComponent<Rotation>().enabled = !cOff;
-		playerBuses[PlayerPrefs.GetInt("BusNo")].transform.GetComponent<RotationInnerCam>().enabled = cOff;
+		playerBuses[PlayerPrefs.GetInt("BusNo")].gameObject.GetComponent<Rotation>().enabled = !insideView;
+		playerBuses[PlayerPrefs.GetInt("BusNo")].transform.GetComponent<RotationInnerCam>().enabled = insideView;
 
 
     }
