@@ -48,7 +48,7 @@ public class GateOpener : MonoBehaviour
 
     }
 
-    IEnumerator WWait()
+    IEnumerator ShowButtonLater()
     {
         yield return new WaitForSeconds(2.5f);
         btnGate.gameObject.SetActive(true);
@@ -57,7 +57,7 @@ public class GateOpener : MonoBehaviour
     public void OnBtnGate()
     {
         btnGate.gameObject.SetActive(false);
-        StartCoroutine(WWait());
+        StartCoroutine(ShowButtonLater());
         if (one)
         {
             close = false;

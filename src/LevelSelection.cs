@@ -71,8 +71,8 @@ public class LevelSelection : MonoBehaviour
                     loading.SetActive(true);
                     // Level buttons are named by number; a hit on any other collider besides back,
                     // left and right throws here.
-                    int scene = int.Parse(hit.collider.name);
-                    PlayerPrefs.SetInt("LevelNo", scene);
+                    int level = int.Parse(hit.collider.name);
+                    PlayerPrefs.SetInt("LevelNo", level);
                     // Level buttons 1 to 5 map to build scenes 3 to 7.
                     if(hit.collider.name == "1")
 					{

@@ -32,12 +32,12 @@ public class ParkingTruck : MonoBehaviour {
             truckBack.gameObject.transform.position = resetPosBack.transform.position;
             truckBack.gameObject.transform.rotation = resetPosBack.transform.rotation;
 
-            StartCoroutine(WWait());
+            StartCoroutine(WinLater());
 			
 		}
 	}
 
-    IEnumerator WWait()
+    IEnumerator WinLater()
     {
         // Win fires 1.2 s after parking; the later wait has no effect.
         yield return new WaitForSeconds(1.2f);
