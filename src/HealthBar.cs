@@ -19,7 +19,6 @@ public class HealthBar : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        Image bb = GetComponent<Image>();
 
     }
 

@@ -91,9 +91,7 @@ public class LapManager : MonoBehaviour {
    
     public float RelativeDistance()
     {
-        Vector3 r = (transform.position - TotalWaypoints[CurrentWaypointnumber].position);
-       
-        return r.magnitude;
+        return (transform.position - TotalWaypoints[CurrentWaypointnumber].position).magnitude;
     }
 
     /// <summary>
@@ -102,7 +100,7 @@ public class LapManager : MonoBehaviour {
     /// </summary>
     public int CompareDistanceToOthers(LapManager[] laps)
     {
-        int p = 1;
+        int position = 1;
         for (int i = 0; i < laps.Length; i++)
         {
             if (laps[i] != this)
@@ -118,7 +116,7 @@ public class LapManager : MonoBehaviour {
                         }
                         else
                         {
-                            p = p + 1;
+                            position = position + 1;
                         }
                     }
                     else
@@ -128,11 +126,11 @@ public class LapManager : MonoBehaviour {
                         }
                         else if(CurrentWaypointnumber < laps[i].CurrentWaypointnumber)
                         {
-                            p = p + 1;
+                            position = position + 1;
                         }
                         else
                         {
-                            p = p+1;
+                            position = position + 1;
                             Debug.Log("Second");
                         }
                     }
@@ -145,7 +143,7 @@ public class LapManager : MonoBehaviour {
                     }
                     else
                     {
-                        p = p + 1;
+                        position = position + 1;
                        
                         Debug.Log("Lap Is Differernt");
                     }
@@ -153,7 +151,7 @@ public class LapManager : MonoBehaviour {
             }
         }
         
-        return p;
+        return position;
 
     }
 
